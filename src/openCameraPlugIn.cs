@@ -1,0 +1,124 @@
+using UnityEngine;
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Static bridge into the host screen object; Init must run once before any other call, since every
+/// call uses JavaClass and the method IDs it fills.
+/// </summary>
+public class openCameraPlugIn : MonoBehaviour {
+	
+	private static IntPtr JavaClass;
+	private static int m_OpenCamera;
+	private static int m_GetCameraData;
+	private static int m_NextScreenCallBack;
+	private static int m_GiveMeAllCoordinateInScreenCallback;
+	private static int m_GiveMeCurrentSelectedModuleIndexInArray;
+	private static int m_DidLoadedAssetBundleWithFileName;
+	private static int m_GiveMeSelectedCoordinateInScreenCallback;
+	private static int m_ScreenShotTooken;
+
+	public static void Init(){
+		IntPtr mainActivityClass = JNI.FindClass("com/unity3d/player/UnityPlayer");
+		int fieldID = JNI.GetStaticFieldID(mainActivityClass, "currentActivity", "Landroid/app/Activity;");
+		IntPtr obj_Activity = JNI.GetStaticObjectField(mainActivityClass, fieldID);
+		Debug.Log("obj_Activity = "+obj_Activity);
+		
+		IntPtr unityClass = JNI.FindClass("com/ixridex/Editview");
+		fieldID = JNI.GetStaticFieldID(unityClass, "ev", "Lcom/ixridex/Editview;");
+		IntPtr msUnits = JNI.GetStaticObjectField(unityClass, fieldID);
+		Debug.Log("JavaClass object = "+msUnits);
+		// The static field value is a local reference; a global reference keeps it usable on later
+		// calls and other threads.
+		JavaClass = JNI.NewGlobalRef(msUnits);
+		
+		// Method IDs are looked up on the class read from the ev field; the descriptor strings
+		// must match the host signatures exactly or the lookup fails.
+		m_OpenCamera = JNI.GetMethodID (unityClass, "openCamera", "()V");
+		m_GetCameraData = JNI.GetMethodID (unityClass, "getCameraData", "()[B");
+		m_NextScreenCallBack = JNI.GetMethodID (unityClass, "nextScreenCallBack", "()V");
+		m_GiveMeAllCoordinateInScreenCallback = JNI.GetMethodID (unityClass, "giveMeAllCoordinateInScreenCallback", "([F[F)V");
+		m_GiveMeCurrentSelectedModuleIndexInArray = JNI.GetMethodID (unityClass, "giveMeCurrentSelectedModuleIndexInArray", "(I)V");
+		m_DidLoadedAssetBundleWithFileName = JNI.GetMethodID (unityClass, "didLoadedAssetBundleWithFileName", "(Ljava/lang/String;)V");
+		m_GiveMeSelectedCoordinateInScreenCallback = JNI.GetMethodID (unityClass, "giveMeSelectedCoordinateInScreenCallback", "(II)V");
+		m_ScreenShotTooken = JNI.GetMethodID (unityClass, "screenshotTooken", "()V");
+
+	}
+	
+	public static void OpenCamera(){
+		// Each call attaches the current thread first, because JNI calls need a thread known to
+		// the virtual machine.
+		JavaVM.AttachCurrentThread();
+		JNI.CallVoidMethod(JavaClass, m_OpenCamera);
+	}
+	
+	public static byte[] GetCameraData(){
+		JavaVM.AttachCurrentThread();
+
+		IntPtr retval = JNI.CallObjectMethod(JavaClass, m_GetCameraData);
+		
+		byte[] data = new byte[Marshal.SizeOf(retval)];
+		Marshal.Copy(retval, data, 0, Marshal.SizeOf(retval));
+		
+		return data;
+	}	
+	
+	public static void GiveMeAllCoordinateInScreenCallback(float[] xArray, float[] yArray){
+		JavaVM.AttachCurrentThread();
+		IntPtr p1 = getFloatArray(xArray);
+		IntPtr p2 = getFloatArray(yArray);
+		JNI.CallVoidMethod(JavaClass, m_GiveMeAllCoordinateInScreenCallback, p1, p2);
+	}
+
+	/// <summary>
+	/// Copies the floats into unmanaged memory and returns a pointer to them; the count written to
+	/// p2 is not returned to the caller.
+	/// </summary>
+	public static IntPtr getFloatArray(float[] farr)
+	{
+		IntPtr p = Marshal.AllocHGlobal((farr.Length) * Marshal.SizeOf(typeof(float)));
+		IntPtr p2 = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(int)));
+		Marshal.WriteInt32(p2, farr.Length);
+		Marshal.Copy(farr, 0, p, farr.Length);
+		return p;
+	}
+	
+	public static void NextScreenCallBack(){
+		JavaVM.AttachCurrentThread();
+		JNI.CallVoidMethod(JavaClass, m_NextScreenCallBack);
+	}
+	
+	public static void GiveMeCurrentSelectedModuleIndexInArray(int _index){
+		JavaVM.AttachCurrentThread();
+		// The index travels as a pointer-sized integer to match the (I)V signature.
+		IntPtr p1 = new IntPtr(_index);
+
+		JNI.CallVoidMethod(JavaClass, m_GiveMeCurrentSelectedModuleIndexInArray, p1);
+	}
+	
+	public static void DidLoadedAssetBundleWithFileName(string _filename){
+		JavaVM.AttachCurrentThread();
+		
+		// The file name becomes a Java string so it matches the String parameter.
+		IntPtr p = JNI.NewStringUTF(_filename);
+		
+		JNI.CallVoidMethod(JavaClass, m_DidLoadedAssetBundleWithFileName, p);
+	}
+	
+	public static void GiveMeSelectedCoordinateInScreenCallback(float x, float y){
+		JavaVM.AttachCurrentThread();
+
+		// Coordinates are truncated toward zero for the (II)V signature, so 12.9 becomes 12 and
+		// -0.5 becomes 0.
+		IntPtr p1 = new IntPtr((int)x);
+		IntPtr p2 = new IntPtr((int)y);
+		JNI.CallVoidMethod(JavaClass, m_GiveMeSelectedCoordinateInScreenCallback, p1, p2);
+	}
+	
+	public static void ScreenShotTooken(){
+		JavaVM.AttachCurrentThread();
+		JNI.CallVoidMethod(JavaClass, m_ScreenShotTooken);
+	}
+	
+	
+}
