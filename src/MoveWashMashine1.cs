@@ -19,7 +19,7 @@ public class MoveWashMashine1 : MonoBehaviour
 	public Camera mainCamera;
 	
 	public Texture[] textures;
-	private Texture[] darkTextures;
+	public Texture[] darkTextures;
 	
 	public float maxDistance;
 	public float minDistance;
@@ -604,6 +604,10 @@ public class MoveWashMashine1 : MonoBehaviour
 		if(sameBundleCount==1&&lastWWW!=null){
 			print("unload last assetbunlde lastWWW :"+lastWWW);
 		}
+	}
+	
+	void changeBgUseWebImageUrl(string url){
+		StartCoroutine(changeBgUseWebImageUrl_thread(url));
 	}
 	
 	private IEnumerator changeBgUseWebImageUrl_thread(string url){

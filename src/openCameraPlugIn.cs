@@ -57,8 +57,8 @@ public class openCameraPlugIn : MonoBehaviour {
 
 		IntPtr retval = JNI.CallObjectMethod(JavaClass, m_GetCameraData);
 		
-		byte[] data = new byte[Marshal.SizeOf(retval)];
-		Marshal.Copy(retval, data, 0, Marshal.SizeOf(retval));
+		byte[] data = new byte[JNI.GetArrayLength(retval)];
+		Marshal.Copy(retval, data, 0, data.Length);
 		
 		return data;
 	}	
