@@ -63,8 +63,9 @@ namespace UnityEngine {
 				}
 				Transform box = gameObject.transform;
 				float enter = 0, exit = maxDistance;
-				float[] center = { box.position.x, box.position.y, box.position.z };
-				float[] half = { Math.Abs(box.size.x) / 2, Math.Abs(box.size.y) / 2, Math.Abs(box.size.z) / 2 };
+				Vector3 position = box.position, size = box.size;
+				float[] center = { position.x, position.y, position.z };
+				float[] half = { Math.Abs(size.x) / 2, Math.Abs(size.y) / 2, Math.Abs(size.z) / 2 };
 				for(int axis = 0; axis < 3; axis++){
 					float low = (center[axis] - half[axis] - origin[axis]) / direction[axis];
 					float high = (center[axis] + half[axis] - origin[axis]) / direction[axis];
