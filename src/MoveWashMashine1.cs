@@ -118,7 +118,7 @@ public class MoveWashMashine1 : MonoBehaviour
 		// Two-finger gestures return early, so a second finger never also drives the one-finger
 		// move below.
 		if(Input.touchCount==2){
-			if(Input.GetTouch(0).phase==TouchPhase.Moved&&Input.GetTouch(1).phase==TouchPhase.Moved){
+			if(Input.GetTouch(0).phase==TouchPhase.Moved&&Input.GetTouch(1).phase==TouchPhase.Moved&&rotateObj){
 				Vector2 finger1 = Input.GetTouch(0).position;
 				Vector2 finger2 = Input.GetTouch(1).position;
 				// The finger positions and scale at the first moved frame are the baseline, and
@@ -127,8 +127,8 @@ public class MoveWashMashine1 : MonoBehaviour
 					touchStatus = 3;
 					oldPosition1 = Input.GetTouch(0).position;
 					oldPosition2 = Input.GetTouch(1).position;
-					// Needs rotateObj to be set by an earlier one-finger hit; if nothing was ever
-					// hit this throws.
+					// rotateObj is set by an earlier one-finger hit; with none, or a destroyed one,
+					// the gesture does nothing.
 					lastScale = rotateObj.localScale.x;
 					scaling = true;
 				}
@@ -468,7 +468,7 @@ public class MoveWashMashine1 : MonoBehaviour
 			yield return www;
 		}
 		print("www="+www);
-		if(www.isDone)
+		if(www.isDone&&www.error==null)
 		{
 			AssetBundle assetBundle = www.assetBundle;
 			print("assetBundle="+assetBundle);
@@ -573,9 +573,11 @@ public class MoveWashMashine1 : MonoBehaviour
 				print("tmp.url="+tmpWWW.url);
 				print("filepath="+filepath);
 				if(tmpWWW.url.Equals(filepath)){
-					// Unload(true) also destroys the objects made from the bundle, which is why
-					// these slots are simply set to null.
+					// Unload(true) leaves the copies made from the bundle in the scene, so each is
+					// destroyed here, and the download is dropped so a later load reads the file again.
 					tmpWWW.assetBundle.Unload(true);
+					loadedBunlde.Remove(tmpWWW);
+					Destroy(transformPool[i].gameObject);
 					wwwPool[i] = null;
 					transformPool[i] = null;
 					print("unloaded assetbundle:"+filepath);

@@ -58,7 +58,8 @@ public class openCameraPlugIn : MonoBehaviour {
 		IntPtr retval = JNI.CallObjectMethod(JavaClass, m_GetCameraData);
 		
 		byte[] data = new byte[JNI.GetArrayLength(retval)];
-		Marshal.Copy(retval, data, 0, data.Length);
+		JNI.GetByteArrayRegion(retval, 0, data.Length, data);
+		JNI.DeleteLocalRef(retval);
 		
 		return data;
 	}	
@@ -68,18 +69,21 @@ public class openCameraPlugIn : MonoBehaviour {
 		IntPtr p1 = getFloatArray(xArray);
 		IntPtr p2 = getFloatArray(yArray);
 		JNI.CallVoidMethod(JavaClass, m_GiveMeAllCoordinateInScreenCallback, p1, p2);
+		JNI.DeleteLocalRef(p1);
+		JNI.DeleteLocalRef(p2);
 	}
 
 	/// <summary>
-	/// Copies the floats into unmanaged memory and returns a pointer to them; the count written to
-	/// p2 is not returned to the caller.
+	/// Copies the floats into a new Java float array and returns its local reference, which the
+	/// caller deletes; the count written to p2 is freed, not returned to the caller.
 	/// </summary>
 	public static IntPtr getFloatArray(float[] farr)
 	{
-		IntPtr p = Marshal.AllocHGlobal((farr.Length) * Marshal.SizeOf(typeof(float)));
+		IntPtr p = JNI.NewFloatArray(farr.Length);
 		IntPtr p2 = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(int)));
 		Marshal.WriteInt32(p2, farr.Length);
-		Marshal.Copy(farr, 0, p, farr.Length);
+		JNI.SetFloatArrayRegion(p, 0, farr.Length, farr);
+		Marshal.FreeHGlobal(p2);
 		return p;
 	}
 	
@@ -103,6 +107,7 @@ public class openCameraPlugIn : MonoBehaviour {
 		IntPtr p = JNI.NewStringUTF(_filename);
 		
 		JNI.CallVoidMethod(JavaClass, m_DidLoadedAssetBundleWithFileName, p);
+		JNI.DeleteLocalRef(p);
 	}
 	
 	public static void GiveMeSelectedCoordinateInScreenCallback(float x, float y){

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace com.unity3d.player {
@@ -36,13 +35,10 @@ namespace com.ixridex {
 			Record("nextScreenCallBack()");
 		}
 
-		/// <summary>Reads the 5 floats of each array, and records them as one x,y pair per slot.</summary>
-		public void giveMeAllCoordinateInScreenCallback(IntPtr xArray, IntPtr yArray){
-			float[] x = new float[5], y = new float[5];
-			Marshal.Copy(xArray, x, 0, 5);
-			Marshal.Copy(yArray, y, 0, 5);
-			string[] pairs = new string[5];
-			for(int i = 0; i < 5; i++){
+		/// <summary>Records the arrays as one x,y pair per slot.</summary>
+		public void giveMeAllCoordinateInScreenCallback(float[] x, float[] y){
+			string[] pairs = new string[x.Length];
+			for(int i = 0; i < x.Length; i++){
 				pairs[i] = (int)x[i] + "," + (int)y[i];
 			}
 			Record("giveMeAllCoordinateInScreenCallback(" + string.Join(" ", pairs) + ")");

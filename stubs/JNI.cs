@@ -1,15 +1,13 @@
 // Stand-in for the JNI bridge into the phone app (no Java VM runs here). A Java class is the C#
-// class whose full name is the JNI name with '/' turned to '.'; classes, objects and strings cross
-// as IntPtr handles, and field and method IDs are ints.
+// class whose full name is the JNI name with '/' turned to '.'; classes, objects, strings and arrays
+// cross as IntPtr handles, and field and method IDs are ints.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.InteropServices;
 
 public static class JNI {
 	static readonly List<object> handles = new List<object>();
 	static readonly List<MemberInfo> members = new List<MemberInfo>();
-	static readonly Dictionary<IntPtr, int> arrayLengths = new Dictionary<IntPtr, int>();
 
 	static IntPtr Handle(object value){
 		handles.Add(value);
@@ -55,35 +53,41 @@ public static class JNI {
 		return Handle(text);
 	}
 
+	public static IntPtr NewFloatArray(int length){
+		return Handle(new float[length]);
+	}
+
+	public static void SetFloatArrayRegion(IntPtr array, int start, int length, float[] buffer){
+		Array.Copy(buffer, 0, (float[])Value(array), start, length);
+	}
+
+	public static void GetByteArrayRegion(IntPtr array, int start, int length, byte[] buffer){
+		Array.Copy((byte[])Value(array), start, buffer, 0, length);
+	}
+
+	public static int GetArrayLength(IntPtr array){
+		return ((Array)Value(array)).Length;
+	}
+
+	public static void DeleteLocalRef(IntPtr obj){
+		handles[(int)obj - 1] = null;
+	}
+
 	public static void CallVoidMethod(IntPtr obj, int methodID, params IntPtr[] args){
 		Call(obj, methodID, args);
 	}
 
-	/// <summary>A byte[] result comes back as a pointer to an unmanaged copy; GetArrayLength gives its length.</summary>
 	public static IntPtr CallObjectMethod(IntPtr obj, int methodID, params IntPtr[] args){
-		object result = Call(obj, methodID, args);
-		byte[] bytes = result as byte[];
-		if(bytes == null){
-			return Handle(result);
-		}
-		IntPtr array = Marshal.AllocHGlobal(bytes.Length);
-		Marshal.Copy(bytes, 0, array, bytes.Length);
-		arrayLengths[array] = bytes.Length;
-		return array;
+		return Handle(Call(obj, methodID, args));
 	}
 
-	public static int GetArrayLength(IntPtr array){
-		return arrayLengths[array];
-	}
-
-	/// <summary>Hands each argument as its parameter's type: an int, a string handle's string, or the IntPtr.</summary>
+	/// <summary>Hands each argument as its parameter's type: an int, else the object of its handle.</summary>
 	static object Call(IntPtr obj, int methodID, IntPtr[] args){
 		MethodInfo method = (MethodInfo)members[methodID];
 		ParameterInfo[] parameters = method.GetParameters();
 		object[] values = new object[args.Length];
 		for(int i = 0; i < args.Length; i++){
-			Type type = parameters[i].ParameterType;
-			values[i] = type == typeof(int) ? (int)args[i] : type == typeof(string) ? Value(args[i]) : args[i];
+			values[i] = parameters[i].ParameterType == typeof(int) ? (int)args[i] : Value(args[i]);
 		}
 		return method.Invoke(Value(obj), BindingFlags.DoNotWrapExceptions, null, values, null);
 	}

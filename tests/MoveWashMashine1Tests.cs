@@ -146,6 +146,8 @@ public class MoveWashMashine1Tests : IDisposable {
 		Assert.Equal(new[] { "Washer(Clone)", "Fridge(Clone)" }, Models().ConvertAll(m => m.name));
 		Send("unloadAssetBundleUseFileName Washer");
 		Assert.Equal(new[] { "Fridge(Clone)" }, Models().ConvertAll(m => m.name));
+		Send("loadAssetBundleUseFileName Washer");
+		Assert.Equal(new[] { "Fridge(Clone)", "Washer(Clone)" }, Models().ConvertAll(m => m.name));
 	}
 
 	[Fact]

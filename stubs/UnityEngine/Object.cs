@@ -14,7 +14,6 @@ namespace UnityEngine {
 			Component component = original as Component;
 			GameObject source = component != null ? component.gameObject : (GameObject)original;
 			GameObject copy = Clone(source, null, source.name + "(Clone)");
-			copy.prefab = source.prefab ?? source;
 			if(component == null){
 				return copy;
 			}
@@ -72,7 +71,6 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		internal readonly List<Component> components = new List<Component>();
-		internal GameObject prefab;
 		public Transform transform;
 
 		public GameObject(string name) : this(name, true){

@@ -15,14 +15,19 @@ namespace UnityEngine {
 		public readonly string url;
 		readonly byte[] bytes;
 		AssetBundle bundle;
+		public readonly string error;
 
-		/// <summary>Loads at once, file:// from the file and http:// from the web.</summary>
+		/// <summary>Loads at once, file:// from the file and http:// from the web; a failure sets error.</summary>
 		public WWW(string url){
 			this.url = url;
-			bytes = url.StartsWith("file://") ? File.ReadAllBytes(url.Substring(7)) : http.GetByteArrayAsync(url).Result;
+			try {
+				bytes = url.StartsWith("file://") ? File.ReadAllBytes(url.Substring(7)) : http.GetByteArrayAsync(url).Result;
+			} catch(Exception e) {
+				error = e.Message;
+			}
 		}
 
-		public bool isDone { get { return bytes != null; } }
+		public bool isDone { get { return true; } }
 
 		public Texture2D texture {
 			get {
@@ -73,13 +78,15 @@ namespace UnityEngine {
 			return new AssetBundleRequest { asset = model != null ? model.transform : null };
 		}
 
-		/// <summary>With unloadAllLoadedObjects, destroys the objects in the scene made from this bundle's models.</summary>
+		/// <summary>Nothing more loads from the bundle; with unloadAllLoadedObjects its models and textures are
+		/// destroyed too. Copies made in the scene stay.</summary>
 		public void Unload(bool unloadAllLoadedObjects){
-			foreach(GameObject gameObject in GameObject.scene.ToArray()){
-				if(unloadAllLoadedObjects && gameObject.prefab != null && assets.ContainsValue(gameObject.prefab)){
-					Destroy(gameObject);
+			foreach(Object asset in assets.Values){
+				if(unloadAllLoadedObjects){
+					Destroy(asset);
 				}
 			}
+			assets.Clear();
 		}
 	}
 
