@@ -4,11 +4,11 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// Static bridge into the host screen object; Init must run once before any other call, since every
-/// call uses JavaClass and the method IDs it fills.
+/// call uses EditviewObject and the method IDs it fills.
 /// </summary>
 public class openCameraPlugIn : MonoBehaviour {
 	
-	private static IntPtr JavaClass;
+	private static IntPtr EditviewObject;
 	private static int m_OpenCamera;
 	private static int m_GetCameraData;
 	private static int m_NextScreenCallBack;
@@ -24,24 +24,24 @@ public class openCameraPlugIn : MonoBehaviour {
 		IntPtr obj_Activity = JNI.GetStaticObjectField(mainActivityClass, fieldID);
 		Debug.Log("obj_Activity = "+obj_Activity);
 		
-		IntPtr unityClass = JNI.FindClass("com/ixridex/Editview");
-		fieldID = JNI.GetStaticFieldID(unityClass, "ev", "Lcom/ixridex/Editview;");
-		IntPtr msUnits = JNI.GetStaticObjectField(unityClass, fieldID);
-		Debug.Log("JavaClass object = "+msUnits);
+		IntPtr editviewClass = JNI.FindClass("com/ixridex/Editview");
+		fieldID = JNI.GetStaticFieldID(editviewClass, "ev", "Lcom/ixridex/Editview;");
+		IntPtr editview = JNI.GetStaticObjectField(editviewClass, fieldID);
+		Debug.Log("JavaClass object = "+editview);
 		// The static field value is a local reference; a global reference keeps it usable on later
 		// calls and other threads.
-		JavaClass = JNI.NewGlobalRef(msUnits);
+		EditviewObject = JNI.NewGlobalRef(editview);
 		
 		// Method IDs are looked up on the class read from the ev field; the descriptor strings
 		// must match the host signatures exactly or the lookup fails.
-		m_OpenCamera = JNI.GetMethodID (unityClass, "openCamera", "()V");
-		m_GetCameraData = JNI.GetMethodID (unityClass, "getCameraData", "()[B");
-		m_NextScreenCallBack = JNI.GetMethodID (unityClass, "nextScreenCallBack", "()V");
-		m_GiveMeAllCoordinateInScreenCallback = JNI.GetMethodID (unityClass, "giveMeAllCoordinateInScreenCallback", "([F[F)V");
-		m_GiveMeCurrentSelectedModuleIndexInArray = JNI.GetMethodID (unityClass, "giveMeCurrentSelectedModuleIndexInArray", "(I)V");
-		m_DidLoadedAssetBundleWithFileName = JNI.GetMethodID (unityClass, "didLoadedAssetBundleWithFileName", "(Ljava/lang/String;)V");
-		m_GiveMeSelectedCoordinateInScreenCallback = JNI.GetMethodID (unityClass, "giveMeSelectedCoordinateInScreenCallback", "(II)V");
-		m_ScreenShotTooken = JNI.GetMethodID (unityClass, "screenshotTooken", "()V");
+		m_OpenCamera = JNI.GetMethodID (editviewClass, "openCamera", "()V");
+		m_GetCameraData = JNI.GetMethodID (editviewClass, "getCameraData", "()[B");
+		m_NextScreenCallBack = JNI.GetMethodID (editviewClass, "nextScreenCallBack", "()V");
+		m_GiveMeAllCoordinateInScreenCallback = JNI.GetMethodID (editviewClass, "giveMeAllCoordinateInScreenCallback", "([F[F)V");
+		m_GiveMeCurrentSelectedModuleIndexInArray = JNI.GetMethodID (editviewClass, "giveMeCurrentSelectedModuleIndexInArray", "(I)V");
+		m_DidLoadedAssetBundleWithFileName = JNI.GetMethodID (editviewClass, "didLoadedAssetBundleWithFileName", "(Ljava/lang/String;)V");
+		m_GiveMeSelectedCoordinateInScreenCallback = JNI.GetMethodID (editviewClass, "giveMeSelectedCoordinateInScreenCallback", "(II)V");
+		m_ScreenShotTooken = JNI.GetMethodID (editviewClass, "screenshotTooken", "()V");
 
 	}
 	
@@ -49,13 +49,13 @@ public class openCameraPlugIn : MonoBehaviour {
 		// Each call attaches the current thread first, because JNI calls need a thread known to
 		// the virtual machine.
 		JavaVM.AttachCurrentThread();
-		JNI.CallVoidMethod(JavaClass, m_OpenCamera);
+		JNI.CallVoidMethod(EditviewObject, m_OpenCamera);
 	}
 	
 	public static byte[] GetCameraData(){
 		JavaVM.AttachCurrentThread();
 
-		IntPtr retval = JNI.CallObjectMethod(JavaClass, m_GetCameraData);
+		IntPtr retval = JNI.CallObjectMethod(EditviewObject, m_GetCameraData);
 		
 		byte[] data = new byte[JNI.GetArrayLength(retval)];
 		JNI.GetByteArrayRegion(retval, 0, data.Length, data);
@@ -68,7 +68,7 @@ public class openCameraPlugIn : MonoBehaviour {
 		JavaVM.AttachCurrentThread();
 		IntPtr p1 = getFloatArray(xArray);
 		IntPtr p2 = getFloatArray(yArray);
-		JNI.CallVoidMethod(JavaClass, m_GiveMeAllCoordinateInScreenCallback, p1, p2);
+		JNI.CallVoidMethod(EditviewObject, m_GiveMeAllCoordinateInScreenCallback, p1, p2);
 		JNI.DeleteLocalRef(p1);
 		JNI.DeleteLocalRef(p2);
 	}
@@ -89,7 +89,7 @@ public class openCameraPlugIn : MonoBehaviour {
 	
 	public static void NextScreenCallBack(){
 		JavaVM.AttachCurrentThread();
-		JNI.CallVoidMethod(JavaClass, m_NextScreenCallBack);
+		JNI.CallVoidMethod(EditviewObject, m_NextScreenCallBack);
 	}
 	
 	public static void GiveMeCurrentSelectedModuleIndexInArray(int _index){
@@ -97,7 +97,7 @@ public class openCameraPlugIn : MonoBehaviour {
 		// The index travels as a pointer-sized integer to match the (I)V signature.
 		IntPtr p1 = new IntPtr(_index);
 
-		JNI.CallVoidMethod(JavaClass, m_GiveMeCurrentSelectedModuleIndexInArray, p1);
+		JNI.CallVoidMethod(EditviewObject, m_GiveMeCurrentSelectedModuleIndexInArray, p1);
 	}
 	
 	public static void DidLoadedAssetBundleWithFileName(string _filename){
@@ -106,7 +106,7 @@ public class openCameraPlugIn : MonoBehaviour {
 		// The file name becomes a Java string so it matches the String parameter.
 		IntPtr p = JNI.NewStringUTF(_filename);
 		
-		JNI.CallVoidMethod(JavaClass, m_DidLoadedAssetBundleWithFileName, p);
+		JNI.CallVoidMethod(EditviewObject, m_DidLoadedAssetBundleWithFileName, p);
 		JNI.DeleteLocalRef(p);
 	}
 	
@@ -117,12 +117,12 @@ public class openCameraPlugIn : MonoBehaviour {
 		// -0.5 becomes 0.
 		IntPtr p1 = new IntPtr((int)x);
 		IntPtr p2 = new IntPtr((int)y);
-		JNI.CallVoidMethod(JavaClass, m_GiveMeSelectedCoordinateInScreenCallback, p1, p2);
+		JNI.CallVoidMethod(EditviewObject, m_GiveMeSelectedCoordinateInScreenCallback, p1, p2);
 	}
 	
 	public static void ScreenShotTooken(){
 		JavaVM.AttachCurrentThread();
-		JNI.CallVoidMethod(JavaClass, m_ScreenShotTooken);
+		JNI.CallVoidMethod(EditviewObject, m_ScreenShotTooken);
 	}
 	
 	
