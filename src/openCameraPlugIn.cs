@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Static bridge into the host screen object; Init must run once before any other call, since every
@@ -75,15 +74,12 @@ public class openCameraPlugIn : MonoBehaviour {
 
 	/// <summary>
 	/// Copies the floats into a new Java float array and returns its local reference, which the
-	/// caller deletes; the count written to p2 is freed, not returned to the caller.
+	/// caller deletes.
 	/// </summary>
 	public static IntPtr getFloatArray(float[] farr)
 	{
 		IntPtr p = JNI.NewFloatArray(farr.Length);
-		IntPtr p2 = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(int)));
-		Marshal.WriteInt32(p2, farr.Length);
 		JNI.SetFloatArrayRegion(p, 0, farr.Length, farr);
-		Marshal.FreeHGlobal(p2);
 		return p;
 	}
 	
