@@ -200,11 +200,10 @@ public class MoveWashMashine1 : MonoBehaviour
 					// Uses only the x part of the drag along a plane at the model's distance from
 					// the camera. Vertical drag is handled by photoAngle below.
 					Vector3 diff = ray.GetPoint(distance)- oldTouchPosition;
-					// The constant is pi/180, so this is photoAngle in radians.
-					double angleR = 0.017453292519943295 * photoAngle;
+					double angleR = System.Math.PI/180 * photoAngle;
 					// Vertical drag of 10 pixels moves one unit, split between Y and Z by the
 					// camera tilt. At 0 degrees it is all Y; at 80 degrees it is mostly Z.
-					double moveY = (double)(diffPos.y/10)*System.Math.Cos(angleR);
+					double moveY = diffPos.y/10*System.Math.Cos(angleR);
 					double moveZ = diffPos.y/10*System.Math.Sin(angleR);
 					selectedObj.position = new Vector3(oldHitPosition.x+diff.x,oldHitPosition.y+(float)moveY,oldHitPosition.z+(float)moveZ);
 				}
@@ -245,7 +244,7 @@ public class MoveWashMashine1 : MonoBehaviour
 		print("mainCamera.aspect="+mainCamera.aspect);
 		// Sets the plane's width from the aspect ratio while keeping its depth fixed, so the
 		// background matches the camera frame.
-		plane.localScale = new Vector3((float)(mainCamera.aspect*35.29209f),0,35.29209f);
+		plane.localScale = new Vector3(mainCamera.aspect*35.29209f,0,35.29209f);
 		// ResetAspect goes back to the screen's aspect after the plane has been sized from the
 		// requested one.
 		mainCamera.ResetAspect();
@@ -519,7 +518,7 @@ public class MoveWashMashine1 : MonoBehaviour
 					// screen point.
 					Vector3 initPositon = ray.GetPoint(107.0972f);
 					if(customized2DCoordinateX!=999f){
-						_transform.position = new Vector3(initPositon.x,initPositon.y,initPositon.z);//init module in scene
+						_transform.position = initPositon;//init module in scene
 						customized2DCoordinateX = 999f;
 					}else{
 						// With no custom X, the model keeps its own prefab X and takes Y and Z
