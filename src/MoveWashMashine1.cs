@@ -34,9 +34,9 @@ public class MoveWashMashine1 : MonoBehaviour
 	private float customizedModuleAngle;
 	private float customized2DCoordinateX;
 	private float customized2DCoordinateY;
-	private float customized3DRotaionAngleAroundX;
+	private float customized3DRotationAngleAroundX;
 	
-	private int needToBeIndsteadedObjIndex;
+	private int needToBeInsteadedObjIndex;
 	
 	public float scaleRate;
 	private float scaleDistance;
@@ -93,8 +93,8 @@ public class MoveWashMashine1 : MonoBehaviour
 		customizedModuleAngle = -1;
 		customized2DCoordinateX = 999f;
 		customized2DCoordinateY = 999f;
-		customized3DRotaionAngleAroundX = 999f;
-		needToBeIndsteadedObjIndex = 999;
+		customized3DRotationAngleAroundX = 999f;
+		needToBeInsteadedObjIndex = 999;
 		
 		loadedBunlde = new ArrayList();
 		W = Screen.width;
@@ -255,7 +255,7 @@ public class MoveWashMashine1 : MonoBehaviour
 	}
 	
 	private void setCustomized3DAngleRotationAroundX(string str_angle){
-		customized3DRotaionAngleAroundX = float.Parse(str_angle);
+		customized3DRotationAngleAroundX = float.Parse(str_angle);
 	}
 	
 	private void setCustomized2DCoordinateX(string str_x){
@@ -267,7 +267,7 @@ public class MoveWashMashine1 : MonoBehaviour
 	}
 	
 	private void setNeedToBeInsteadedObjIndex(string str_index){
-		needToBeIndsteadedObjIndex=int.Parse(str_index);
+		needToBeInsteadedObjIndex=int.Parse(str_index);
 	}
 	
 	private void setPhotoAngle(string str_angle){
@@ -483,18 +483,18 @@ public class MoveWashMashine1 : MonoBehaviour
 			print("i="+i+"maxModuleCount="+maxModuleCount);
 			// 999 means no replacement. When the slot is in use, the new model goes only into that
 			// slot and keeps the old model's position, scale and yaw.
-			if(needToBeIndsteadedObjIndex!=999){
-				if(wwwPool[needToBeIndsteadedObjIndex]!=null){
-					i=needToBeIndsteadedObjIndex;
-					max = needToBeIndsteadedObjIndex+1;
-					print ("unload  at wwwPool's index:"+needToBeIndsteadedObjIndex+" obj is:"+transformPool[i]);
+			if(needToBeInsteadedObjIndex!=999){
+				if(wwwPool[needToBeInsteadedObjIndex]!=null){
+					i=needToBeInsteadedObjIndex;
+					max = needToBeInsteadedObjIndex+1;
+					print ("unload  at wwwPool's index:"+needToBeInsteadedObjIndex+" obj is:"+transformPool[i]);
 					tmpPosition = transformPool[i].position;
 					tmpScale = transformPool[i].localScale;
 					tmpRotation = transformPool[i].rotation;
 					unloadAssetBundleUseArrayIndex(""+i);
 				}
 				// The replace request is used once and cleared even if the slot was empty.
-				needToBeIndsteadedObjIndex=999;
+				needToBeInsteadedObjIndex=999;
 			}
 			for(;i<max;i++)
 			{
@@ -529,9 +529,9 @@ public class MoveWashMashine1 : MonoBehaviour
 						_transform.rotation = Quaternion.Euler(_transform.rotation.eulerAngles.x,_transform.rotation.eulerAngles.y+customizedModuleAngle,_transform.rotation.eulerAngles.z);
 						customizedModuleAngle=-1;
 					}
-					if(customized3DRotaionAngleAroundX!=999f){
-						_transform.rotation = Quaternion.Euler(customized3DRotaionAngleAroundX,_transform.rotation.eulerAngles.y,_transform.rotation.eulerAngles.z);
-						customized3DRotaionAngleAroundX=999f;
+					if(customized3DRotationAngleAroundX!=999f){
+						_transform.rotation = Quaternion.Euler(customized3DRotationAngleAroundX,_transform.rotation.eulerAngles.y,_transform.rotation.eulerAngles.z);
+						customized3DRotationAngleAroundX=999f;
 					}
 					
 					// A zero position means there was nothing to replace, so a model that really
