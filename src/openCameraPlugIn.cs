@@ -31,7 +31,7 @@ public class openCameraPlugIn : MonoBehaviour {
 		// calls and other threads.
 		EditviewObject = JNI.NewGlobalRef(editview);
 		
-		// Method IDs are looked up on the class read from the ev field; the descriptor strings
+		// Method IDs are looked up on the Editview class; the descriptor strings
 		// must match the host signatures exactly or the lookup fails.
 		m_OpenCamera = JNI.GetMethodID (editviewClass, "openCamera", "()V");
 		m_GetCameraData = JNI.GetMethodID (editviewClass, "getCameraData", "()[B");
